@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -6,17 +8,27 @@ using System.Windows.Forms;
 namespace alviDor
 {
 	/// <summary>
-	/// メイン画面です。画像を開き、トリミングした部分をプレビューします。
+	/// メイン画面です。画像を開き、用紙と枚数を選んでトリミングし、トリミングした部分をプレビューします。
 	/// </summary>
 	public class FormMain : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.PictureBox pictureBox_Preview;
 		private System.Windows.Forms.Button button_Open;
 		private System.Windows.Forms.OpenFileDialog openFileDialog_Image;
+		private System.Windows.Forms.Label label_Paper;
+		private System.Windows.Forms.ComboBox comboBox_Paper;
+		private System.Windows.Forms.Label label_Hor;
+		private System.Windows.Forms.NumericUpDown numericUpDown_Hor;
+		private System.Windows.Forms.Label label_Ver;
+		private System.Windows.Forms.NumericUpDown numericUpDown_Ver;
+		private System.Windows.Forms.Button button_Trimming;
 		// 必要なデザイナ変数です。
 		private System.ComponentModel.IContainer components = null;
 
 		public GImageObj mainBitMap = null;		// 開いている画像
+		public bool FixToSheet = false;			// 設定枚数に合わせる (トリミングで最後に選んだもの)
+
+		FormManage formManage = new FormManage();	// 用紙情報
 
 		public FormMain()
 		{
@@ -24,6 +36,18 @@ namespace alviDor
 			// Windows フォーム デザイナ サポートに必要です。
 			//
 			InitializeComponent();
+
+			// exe と同じフォルダの用紙情報ファイルを読み込み、用紙の一覧を作る
+			string exeFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+			formManage.LoadFromXML(Path.Combine(exeFolder, "FormInfo.xml"));
+			for (int i = 0; i < formManage.FormInfo.FormList.Count; i++)
+			{
+				comboBox_Paper.Items.Add(formManage.GetPaperName(i));
+			}
+			if (comboBox_Paper.Items.Count > 0)
+			{
+				comboBox_Paper.SelectedIndex = 0;
+			}
 		}
 
 		/// <summary>
@@ -51,7 +75,16 @@ namespace alviDor
 			this.pictureBox_Preview = new System.Windows.Forms.PictureBox();
 			this.button_Open = new System.Windows.Forms.Button();
 			this.openFileDialog_Image = new System.Windows.Forms.OpenFileDialog();
+			this.label_Paper = new System.Windows.Forms.Label();
+			this.comboBox_Paper = new System.Windows.Forms.ComboBox();
+			this.label_Hor = new System.Windows.Forms.Label();
+			this.numericUpDown_Hor = new System.Windows.Forms.NumericUpDown();
+			this.label_Ver = new System.Windows.Forms.Label();
+			this.numericUpDown_Ver = new System.Windows.Forms.NumericUpDown();
+			this.button_Trimming = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox_Preview)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Hor)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Ver)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// pictureBox_Preview
@@ -64,7 +97,7 @@ namespace alviDor
 			this.pictureBox_Preview.Location = new System.Drawing.Point(13, 42);
 			this.pictureBox_Preview.Name = "pictureBox_Preview";
 			this.pictureBox_Preview.Size = new System.Drawing.Size(599, 387);
-			this.pictureBox_Preview.TabIndex = 1;
+			this.pictureBox_Preview.TabIndex = 8;
 			this.pictureBox_Preview.TabStop = false;
 			this.pictureBox_Preview.Paint += new System.Windows.Forms.PaintEventHandler(this.pictureBox_Preview_Paint);
 			this.pictureBox_Preview.Resize += new System.EventHandler(this.pictureBox_Preview_Resize);
@@ -84,11 +117,97 @@ namespace alviDor
 			this.openFileDialog_Image.Filter = "画像ファイル|*.bmp;*.jpg;*.jpeg;*.png;*.gif;*.tif;*.tiff|すべてのファイル|*.*";
 			this.openFileDialog_Image.Title = "画像を開く";
 			// 
+			// label_Paper
+			// 
+			this.label_Paper.AutoSize = true;
+			this.label_Paper.Location = new System.Drawing.Point(96, 17);
+			this.label_Paper.Name = "label_Paper";
+			this.label_Paper.Size = new System.Drawing.Size(29, 12);
+			this.label_Paper.TabIndex = 1;
+			this.label_Paper.Text = "用紙";
+			// 
+			// comboBox_Paper
+			// 
+			this.comboBox_Paper.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.comboBox_Paper.Location = new System.Drawing.Point(128, 13);
+			this.comboBox_Paper.Name = "comboBox_Paper";
+			this.comboBox_Paper.Size = new System.Drawing.Size(160, 20);
+			this.comboBox_Paper.TabIndex = 2;
+			// 
+			// label_Hor
+			// 
+			this.label_Hor.AutoSize = true;
+			this.label_Hor.Location = new System.Drawing.Point(296, 17);
+			this.label_Hor.Name = "label_Hor";
+			this.label_Hor.Size = new System.Drawing.Size(17, 12);
+			this.label_Hor.TabIndex = 3;
+			this.label_Hor.Text = "横";
+			// 
+			// numericUpDown_Hor
+			// 
+			this.numericUpDown_Hor.Location = new System.Drawing.Point(314, 13);
+			this.numericUpDown_Hor.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+			this.numericUpDown_Hor.Name = "numericUpDown_Hor";
+			this.numericUpDown_Hor.Size = new System.Drawing.Size(44, 19);
+			this.numericUpDown_Hor.TabIndex = 4;
+			this.numericUpDown_Hor.Value = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+			// 
+			// label_Ver
+			// 
+			this.label_Ver.AutoSize = true;
+			this.label_Ver.Location = new System.Drawing.Point(366, 17);
+			this.label_Ver.Name = "label_Ver";
+			this.label_Ver.Size = new System.Drawing.Size(17, 12);
+			this.label_Ver.TabIndex = 5;
+			this.label_Ver.Text = "縦";
+			// 
+			// numericUpDown_Ver
+			// 
+			this.numericUpDown_Ver.Location = new System.Drawing.Point(384, 13);
+			this.numericUpDown_Ver.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+			this.numericUpDown_Ver.Name = "numericUpDown_Ver";
+			this.numericUpDown_Ver.Size = new System.Drawing.Size(44, 19);
+			this.numericUpDown_Ver.TabIndex = 6;
+			this.numericUpDown_Ver.Value = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+			// 
+			// button_Trimming
+			// 
+			this.button_Trimming.Location = new System.Drawing.Point(440, 12);
+			this.button_Trimming.Name = "button_Trimming";
+			this.button_Trimming.Size = new System.Drawing.Size(75, 23);
+			this.button_Trimming.TabIndex = 7;
+			this.button_Trimming.Text = "トリミング";
+            this.button_Trimming.UseVisualStyleBackColor = true;
+			this.button_Trimming.Click += new System.EventHandler(this.button_Trimming_Click);
+			// 
 			// FormMain
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(624, 441);
+			this.Controls.Add(this.button_Trimming);
+			this.Controls.Add(this.numericUpDown_Ver);
+			this.Controls.Add(this.label_Ver);
+			this.Controls.Add(this.numericUpDown_Hor);
+			this.Controls.Add(this.label_Hor);
+			this.Controls.Add(this.comboBox_Paper);
+			this.Controls.Add(this.label_Paper);
 			this.Controls.Add(this.button_Open);
 			this.Controls.Add(this.pictureBox_Preview);
 			this.MinimumSize = new System.Drawing.Size(640, 480);
@@ -97,7 +216,10 @@ namespace alviDor
 			this.Text = "画像の割り付け";
 			this.Load += new System.EventHandler(this.FormMain_Load);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox_Preview)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Hor)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Ver)).EndInit();
 			this.ResumeLayout(false);
+			this.PerformLayout();
 
 		}
 		#endregion
@@ -147,6 +269,39 @@ namespace alviDor
 			{
 				OpenImage(openFileDialog_Image.FileName);
 			}
+		}
+
+		/// <summary>
+		/// 選んだ用紙と枚数を合わせた印刷範囲の形でトリミング画面を開く
+		/// </summary>
+		private void button_Trimming_Click(object sender, System.EventArgs e)
+		{
+			if (mainBitMap == null)
+			{
+				return;
+			}
+
+			TrimmingForm form = new TrimmingForm();
+			form.orgBitMap = mainBitMap;
+			form.PaperNum_Hor = (int)numericUpDown_Hor.Value;
+			form.PaperNum_Ver = (int)numericUpDown_Ver.Value;
+			form.FixToSheet = FixToSheet;
+
+			// 用紙を選んでいなければ 0 のまま (画像の縦横比になる)
+			int idx = formManage.GetPaperIdx(comboBox_Paper.Text);
+			if (idx != -1)
+			{
+				FormData paper = formManage.FormInfo.FormList[idx];
+				form.PaperWidth = paper.PrintWidth * form.PaperNum_Hor;
+				form.PaperHeight = paper.PrintHeight * form.PaperNum_Ver;
+			}
+
+			if (form.ShowDialog(this) == DialogResult.OK)
+			{
+				FixToSheet = form.FixToSheet;
+				pictureBox_Preview.Invalidate();
+			}
+			form.Dispose();
 		}
 
 		// トリミングした部分を枠いっぱいに縦横比を保って描画

@@ -182,8 +182,6 @@ namespace alviDor
 				return;
 			}
 
-			checkBox_FixToSheet.Checked = FixToSheet;
-
 			// With no paper size given, the picture's own proportions are used, which also avoids
 			// a division by zero below.
 			if (PaperWidth == 0 || PaperHeight == 0)
@@ -194,6 +192,9 @@ namespace alviDor
 			AspectRatio = PaperWidth / PaperHeight;
 
 			CalcDrawSize(false);
+
+			// Set only once the working copy and the ratio exist, as checking fits the frame to them.
+			checkBox_FixToSheet.Checked = FixToSheet;
 		}
 
 		private void TrimmingForm_Resize(object sender, System.EventArgs e)
