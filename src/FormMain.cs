@@ -9,6 +9,7 @@ namespace alviDor
 {
 	/// <summary>
 	/// メイン画面です。画像を開き、用紙と枚数を選んでトリミングし、トリミングした部分をプレビューします。
+	/// バージョン情報も開きます。
 	/// </summary>
 	public class FormMain : System.Windows.Forms.Form
 	{
@@ -22,6 +23,7 @@ namespace alviDor
 		private System.Windows.Forms.Label label_Ver;
 		private System.Windows.Forms.NumericUpDown numericUpDown_Ver;
 		private System.Windows.Forms.Button button_Trimming;
+		private System.Windows.Forms.Button button_Version;
 		// 必要なデザイナ変数です。
 		private System.ComponentModel.IContainer components = null;
 
@@ -82,6 +84,7 @@ namespace alviDor
 			this.label_Ver = new System.Windows.Forms.Label();
 			this.numericUpDown_Ver = new System.Windows.Forms.NumericUpDown();
 			this.button_Trimming = new System.Windows.Forms.Button();
+			this.button_Version = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox_Preview)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Hor)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.numericUpDown_Ver)).BeginInit();
@@ -97,7 +100,7 @@ namespace alviDor
 			this.pictureBox_Preview.Location = new System.Drawing.Point(13, 42);
 			this.pictureBox_Preview.Name = "pictureBox_Preview";
 			this.pictureBox_Preview.Size = new System.Drawing.Size(599, 387);
-			this.pictureBox_Preview.TabIndex = 8;
+			this.pictureBox_Preview.TabIndex = 9;
 			this.pictureBox_Preview.TabStop = false;
 			this.pictureBox_Preview.Paint += new System.Windows.Forms.PaintEventHandler(this.pictureBox_Preview_Paint);
 			this.pictureBox_Preview.Resize += new System.EventHandler(this.pictureBox_Preview_Resize);
@@ -196,11 +199,22 @@ namespace alviDor
             this.button_Trimming.UseVisualStyleBackColor = true;
 			this.button_Trimming.Click += new System.EventHandler(this.button_Trimming_Click);
 			// 
+			// button_Version
+			// 
+			this.button_Version.Location = new System.Drawing.Point(521, 12);
+			this.button_Version.Name = "button_Version";
+			this.button_Version.Size = new System.Drawing.Size(90, 23);
+			this.button_Version.TabIndex = 8;
+			this.button_Version.Text = "バージョン情報";
+            this.button_Version.UseVisualStyleBackColor = true;
+			this.button_Version.Click += new System.EventHandler(this.button_Version_Click);
+			// 
 			// FormMain
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(624, 441);
+			this.Controls.Add(this.button_Version);
 			this.Controls.Add(this.button_Trimming);
 			this.Controls.Add(this.numericUpDown_Ver);
 			this.Controls.Add(this.label_Ver);
@@ -301,6 +315,13 @@ namespace alviDor
 				FixToSheet = form.FixToSheet;
 				pictureBox_Preview.Invalidate();
 			}
+			form.Dispose();
+		}
+
+		private void button_Version_Click(object sender, System.EventArgs e)
+		{
+			VersionForm form = new VersionForm();
+			form.ShowDialog(this);
 			form.Dispose();
 		}
 

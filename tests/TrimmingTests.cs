@@ -19,11 +19,14 @@ namespace alviDor.Tests
 
 		/// <summary>
 		/// button を押し、開いたモーダル画面 T を drive で操作する。操作後に開いたままなら閉じる。
+		/// drive が閉じたかどうかを返す。
 		/// </summary>
-		internal static void ClickAndDrive<T>(Button button, Action<T> drive) where T : Form
+		internal static bool ClickAndDrive<T>(Button button, Action<T> drive) where T : Form
 		{
 			Exception failure = null;
 			bool shown = false;
+			bool closed = false;
+			bool closedByDrive = false;
 			var timer = new Timer();
 			timer.Interval = 20;
 			timer.Tick += (s, e) =>
@@ -35,6 +38,7 @@ namespace alviDor.Tests
 					{
 						timer.Stop();
 						shown = true;
+						dialog.FormClosed += (s2, e2) => closed = true;
 						try
 						{
 							drive(dialog);
@@ -45,7 +49,8 @@ namespace alviDor.Tests
 						}
 						finally
 						{
-							if (dialog.DialogResult == DialogResult.None)
+							closedByDrive = closed;
+							if (!closed && dialog.DialogResult == DialogResult.None)
 							{
 								dialog.Close();
 							}
@@ -66,6 +71,7 @@ namespace alviDor.Tests
 				throw new Exception("dialog step failed", failure);
 			}
 			Assert.True(shown, typeof(T).Name + " was not shown");
+			return closedByDrive;
 		}
 
 		static FormMain OpenMainWith(int width, int height)
