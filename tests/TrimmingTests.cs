@@ -81,7 +81,7 @@ namespace alviDor.Tests
 			return form;
 		}
 
-		static T Find<T>(Control parent, string name) where T : Control
+		internal static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls[name];
 		}

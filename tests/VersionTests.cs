@@ -14,9 +14,9 @@ namespace alviDor.Tests
 
 			using (var form = new FormMain())
 			{
-				bool closedByEscape = TrimmingTests.ClickAndDrive<VersionForm>((Button)form.Controls["button_Version"], dialog =>
+				bool closedByEscape = TrimmingTests.ClickAndDrive<VersionForm>(TrimmingTests.Find<Button>(form, "button_Version"), dialog =>
 				{
-					Image picture = dialog.Controls["pictureBox1"].BackgroundImage;
+					Image picture = TrimmingTests.Find<PictureBox>(dialog, "pictureBox1").BackgroundImage;
 					Assert.Equal(new Size(438, 306), picture.Size);
 
 					FormMainTests.CallProtected(dialog, "OnKeyDown", new KeyEventArgs(Keys.Escape));
