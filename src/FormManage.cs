@@ -49,13 +49,13 @@ namespace alviDor
             try
             {
                 var serializer = new XmlSerializer(typeof(FormInfo));
-                var sr = new StreamReader(fileName, new System.Text.UTF8Encoding(false));
-
-                // Any failure while opening or deserializing is swallowed, so a missing or
-                // malformed file leaves the previous FormInfo in place; FormInfo is replaced only
-                // after a successful Deserialize.
-                FormInfo = (FormInfo)serializer.Deserialize(sr);
-                sr.Close();
+                using (var sr = new StreamReader(fileName, new System.Text.UTF8Encoding(false)))
+                {
+                    // Any failure while opening or deserializing is swallowed, so a missing or
+                    // malformed file leaves the previous FormInfo in place; FormInfo is replaced
+                    // only after a successful Deserialize. The file is closed either way.
+                    FormInfo = (FormInfo)serializer.Deserialize(sr);
+                }
             }
             catch {
             }

@@ -250,6 +250,7 @@ namespace alviDor
 				// On resize the trim held in the working copy is carried over, and the frame is
 				// rebuilt from it for the new size.
 				RectangleF trim = newBitMap.TrimRect;
+				newBitMap.curImage.Dispose();
 				newBitMap = new GImageObj(new Bitmap(orgBitMap.curImage , nWidth , nHeight));
 				newBitMap.TrimRect = trim;
 			}
@@ -298,6 +299,7 @@ namespace alviDor
 						MoveFrameRect.Top + (i * MoveFrameRect.Height / PaperNum_Ver));
 				}
 
+				p.Dispose();
 				p = new Pen(Color.White, 1);
 				for (int i = 1; i < PaperNum_Hor; i++) 
 				{
@@ -315,6 +317,7 @@ namespace alviDor
 						MoveFrameRect.Right, 
 						MoveFrameRect.Top + (i * MoveFrameRect.Height / PaperNum_Ver));
 				}
+				p.Dispose();
 			}
 			Utils.DrawSelectoon(g, MoveFrameRect, true);
 		}

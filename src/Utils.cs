@@ -37,6 +37,8 @@ namespace alviDor
                 g.FillRectangle(Brushes.White, rect2);
                 g.DrawRectangle(pn1, rect2);            
             }
+            pn1.Dispose();
+            pn2.Dispose();
         }
 
         /// <summary>

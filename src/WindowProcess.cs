@@ -15,7 +15,7 @@ namespace alviDor
         {
             public IntPtr dwData; // 要发送个对方的一个DWORD值
             public int cbData; // 字符串的长度
-            [MarshalAs(UnmanagedType.LPStr)] public string lpData; // 字符串
+            [MarshalAs(UnmanagedType.LPWStr)] public string lpData; // 字符串
         }
 
         /// <summary>
