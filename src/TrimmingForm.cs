@@ -319,7 +319,7 @@ namespace alviDor
 				}
 				p.Dispose();
 			}
-			Utils.DrawSelectoon(g, MoveFrameRect, true);
+			Utils.DrawSelection(g, MoveFrameRect, true);
 		}
 
 		private void pictureBox1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

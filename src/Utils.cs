@@ -9,7 +9,7 @@ namespace alviDor
         /// Draws a gray line one pixel inside and one pixel outside a white outline on rect, so the
         /// frame shows on both light and dark backgrounds.
         /// </summary>
-        public static void DrawSelectoon(Graphics g, Rectangle rect, bool bHandle)
+        public static void DrawSelection(Graphics g, Rectangle rect, bool bHandle)
         {
             Pen pn1 = new Pen(Color.Gray, 1);
             Rectangle rectTmp = rect;
