@@ -226,13 +226,13 @@ namespace alviDor
 			if ((orgBitMap.curImage.Width > nWidth) || (orgBitMap.curImage.Height > nHeight))
 			{
 				//元画像がウィンドウ幅より大きかったら縮小
-				float constx	= (float)orgBitMap.curImage.Width / (float)nWidth;
-				float consty	= (float)orgBitMap.curImage.Height / (float)nHeight;
+				float shrinkX	= (float)orgBitMap.curImage.Width / (float)nWidth;
+				float shrinkY	= (float)orgBitMap.curImage.Height / (float)nHeight;
 				// The larger shrink factor wins so that both sides fit. Example: a 1200x800 image
 				// in a 583x371 area gives factors 2.06 and 2.16, so it is drawn at 556x371.
-				float constract = (constx > consty) ? constx : consty;
-				nWidth = (int)((float)orgBitMap.curImage.Width / constract);
-				nHeight = (int)((float)orgBitMap.curImage.Height / constract);
+				float shrink = (shrinkX > shrinkY) ? shrinkX : shrinkY;
+				nWidth = (int)((float)orgBitMap.curImage.Width / shrink);
+				nHeight = (int)((float)orgBitMap.curImage.Height / shrink);
 			}
 			else
 			{
@@ -333,10 +333,10 @@ namespace alviDor
 
 		private void pictureBox1_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			int htz = MoveHandle;
+			int cursorHandle = MoveHandle;
 			if(MoveHandle == -1)
 			{
-				htz = Utils.CheckHandle(e.Location, MoveFrameRect);
+				cursorHandle = Utils.CheckHandle(e.Location, MoveFrameRect);
 			}
 			else
 			{
@@ -444,7 +444,7 @@ namespace alviDor
 			}
 
 			// マウスカーソルの変更
-			this.Cursor = Utils.GetCursors(htz);
+			this.Cursor = Utils.GetCursors(cursorHandle);
 		}
 
 		/// <summary>
