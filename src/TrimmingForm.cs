@@ -226,13 +226,13 @@ namespace alviDor
 			if ((orgBitMap.curImage.Width > nWidth) || (orgBitMap.curImage.Height > nHeight))
 			{
 				//元画像がウィンドウ幅より大きかったら縮小
-				float shrinkX	= (float)orgBitMap.curImage.Width / (float)nWidth;
-				float shrinkY	= (float)orgBitMap.curImage.Height / (float)nHeight;
+				float shrinkX	= (float)orgBitMap.curImage.Width / nWidth;
+				float shrinkY	= (float)orgBitMap.curImage.Height / nHeight;
 				// The larger shrink factor wins so that both sides fit. Example: a 1200x800 image
 				// in a 583x371 area gives factors 2.06 and 2.16, so it is drawn at 556x371.
 				float shrink = (shrinkX > shrinkY) ? shrinkX : shrinkY;
-				nWidth = (int)((float)orgBitMap.curImage.Width / shrink);
-				nHeight = (int)((float)orgBitMap.curImage.Height / shrink);
+				nWidth = (int)(orgBitMap.curImage.Width / shrink);
+				nHeight = (int)(orgBitMap.curImage.Height / shrink);
 			}
 			else
 			{
@@ -460,14 +460,14 @@ namespace alviDor
 			if (FixToSheet == true)
 			{
 				//縦横の比率で必要な分大きく
-				float cAspectRatio = (float)Width / (float)Height;
+				float cAspectRatio = (float)Width / Height;
 				if (AspectRatio > cAspectRatio)
 				{
-					retSize.Width = (int)((float)Height * AspectRatio);
+					retSize.Width = (int)(Height * AspectRatio);
 				}
 				else
 				{
-					retSize.Height = (int)((float)Width / AspectRatio);
+					retSize.Height = (int)(Width / AspectRatio);
 				}
 			}
 			else
@@ -568,8 +568,8 @@ namespace alviDor
 			int nHeight;
 
 			//縦横の比率で必要な分大きく
-			nWidth = (int)((float)BaseFrameRect.Height * AspectRatio);
-			nHeight = (int)((float)BaseFrameRect.Width / AspectRatio);
+			nWidth = (int)(BaseFrameRect.Height * AspectRatio);
+			nHeight = (int)(BaseFrameRect.Width / AspectRatio);
 
 			if(nWidth <= BaseFrameRect.Width)
 			{
