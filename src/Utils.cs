@@ -65,7 +65,7 @@ namespace alviDor
             {
                 if (MoveFrameRect.Left - 3 <= e.X && e.X <= MoveFrameRect.Left + 3)
                 {
-                    ret = ret;
+                    // A left corner keeps ret at 0 or 6.
                 }
                 else if (MoveFrameRect.Right - 3 <= e.X && e.X <= MoveFrameRect.Right + 3)
                 {

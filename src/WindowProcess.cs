@@ -52,7 +52,7 @@ namespace alviDor
             }
             catch
             {
-                str = null; ;
+                str = null;
             }
             return str;
         }
