@@ -46,16 +46,16 @@ namespace alviDor
         /// bottom-right, 4 interior, -1 otherwise. Corner tolerance is ±3 pixels inclusive, a
         /// 7-pixel band.
         /// </summary>
-        public static int CheckHandle(System.Drawing.Point e, Rectangle MoveFrameRect)
+        public static int CheckHandle(System.Drawing.Point pos, Rectangle MoveFrameRect)
         {
             int ret = -1;
             // Top is tested before bottom, so on a frame under 7 pixels tall a point near both
             // edges counts as a top corner.
-            if (MoveFrameRect.Top - 3 <= e.Y && e.Y <= MoveFrameRect.Top + 3)      // 上
+            if (MoveFrameRect.Top - 3 <= pos.Y && pos.Y <= MoveFrameRect.Top + 3)      // 上
             {
                 ret = 0;
             }
-            else if (MoveFrameRect.Bottom - 3 <= e.Y && e.Y <= MoveFrameRect.Bottom + 3) // 下
+            else if (MoveFrameRect.Bottom - 3 <= pos.Y && pos.Y <= MoveFrameRect.Bottom + 3) // 下
             {
                 ret = 6;
             }
@@ -63,11 +63,11 @@ namespace alviDor
 
             if (ret != -1)
             {
-                if (MoveFrameRect.Left - 3 <= e.X && e.X <= MoveFrameRect.Left + 3)
+                if (MoveFrameRect.Left - 3 <= pos.X && pos.X <= MoveFrameRect.Left + 3)
                 {
                     // A left corner keeps ret at 0 or 6.
                 }
-                else if (MoveFrameRect.Right - 3 <= e.X && e.X <= MoveFrameRect.Right + 3)
+                else if (MoveFrameRect.Right - 3 <= pos.X && pos.X <= MoveFrameRect.Right + 3)
                 {
                     ret += 2;
                 }
@@ -82,8 +82,8 @@ namespace alviDor
             if (ret == -1)
             {
                 // Strict comparisons, so points exactly on the frame's border are never interior.
-                if (MoveFrameRect.Left < e.X && e.X < MoveFrameRect.Right &&           //内
-                       MoveFrameRect.Top < e.Y && e.Y < MoveFrameRect.Bottom)
+                if (MoveFrameRect.Left < pos.X && pos.X < MoveFrameRect.Right &&           //内
+                       MoveFrameRect.Top < pos.Y && pos.Y < MoveFrameRect.Bottom)
                 {
                     ret = 4;
                 }
@@ -91,12 +91,12 @@ namespace alviDor
             return ret;
         }
 
-        public static int CheckMoveHandle(System.Drawing.Point e, Rectangle MoveFrameRect)
+        public static int CheckMoveHandle(System.Drawing.Point pos, Rectangle MoveFrameRect)
         {
             int ret = -1;
 
-            if (MoveFrameRect.Left < e.X && e.X < MoveFrameRect.Right &&           //内
-                   MoveFrameRect.Top < e.Y && e.Y < MoveFrameRect.Bottom)
+            if (MoveFrameRect.Left < pos.X && pos.X < MoveFrameRect.Right &&           //内
+                   MoveFrameRect.Top < pos.Y && pos.Y < MoveFrameRect.Bottom)
             {
                 ret = 4;
             }
